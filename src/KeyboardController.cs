@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class KeyboardController : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
