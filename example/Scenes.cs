@@ -98,7 +98,9 @@ public static class Scenes
         Boat boat = go.AddComponent<Boat>();
         boat.clr = clr;
         Box(go, 1.5f, 1, 1.5f);
-        go.AddComponent<Rigidbody>().drag = 2;
+        Rigidbody body = go.AddComponent<Rigidbody>();
+        body.drag = 1;
+        body.mass = 50;
         go.AddComponent<AudioSource>();
         boat.sounds_names = new List<string> { "hit", "bonus" };
         boat.clips = new List<AudioClip> { new AudioClip("hit", 0.5f), new AudioClip("bonus", 0.5f) };

@@ -12,11 +12,12 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float drag;
+        public float mass = 1;
 
-        // A mass of one: a force and an acceleration act alike over the step.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity += mode == ForceMode.VelocityChange ? force : force * Time.deltaTime;
+            velocity += mode == ForceMode.VelocityChange ? force
+                : mode == ForceMode.Acceleration ? force * Time.deltaTime : force * Time.deltaTime / mass;
         }
 
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
