@@ -51,6 +51,16 @@ public class LevelControl : MonoBehaviour {
             LevelGUI.Instance.ShowСountdown(string.Empty + Mathf.Ceil(start_timer - Time.time));
         }
 
+        if (LevelData.Instance.state == LevelData.LevelState.Game)
+        {
+            float t = Time.time - LevelData.Instance.from_timer;
+            min = Mathf.Floor(t / 60);
+            sec = Mathf.Floor(t % 60);
+            // whole hundredths plus a thousandth, so that ms.ToString() always has two digits after "0."
+            milisec = Mathf.Floor(t % 1 * 100) / 100 + 0.001f;
+            LevelGUI.Instance.RedrawTimer(min, sec, milisec);
+        }
+
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             GameManager.Instance.Pause();
