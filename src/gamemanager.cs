@@ -14,10 +14,12 @@ public class GameManager : MonoBehaviour {
         RequestBanner();
     }
 
+    BannerView _bannerView;
+
     public void RequestBanner()
     {
         string unit_id = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
-        BannerView _bannerView = new BannerView(unit_id, AdSize.Banner, AdPosition.TopRight);
+        _bannerView = new BannerView(unit_id, AdSize.Banner, AdPosition.TopRight);
         AdRequest request = new AdRequest.Builder().Build();
         _bannerView.LoadAd(request);
     }
@@ -179,6 +181,6 @@ public class GameManager : MonoBehaviour {
 
     public void ShowAd()
     {
-
+        _bannerView.Show();
     }
 }
