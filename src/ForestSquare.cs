@@ -22,9 +22,9 @@ public class ForestSquare : MonoBehaviour {
         {
             for (int j = 0; j < k2; j++)
             {
-                Vector3 p4 = Vector3.Lerp(points[0].position, points[1].position, (1.0f / k2) * j);
+                Vector3 p4 = Vector3.Lerp(points[0].position, points[1].position, (1.0f / k1) * i);
 
-                Vector3 p5 = Vector3.Lerp(points[0].position, points[3].position, (1.0f / k1) * i);
+                Vector3 p5 = Vector3.Lerp(points[0].position, points[3].position, (1.0f / k2) * j);
                 Vector3 pp = (p4 - points[0].position) + p5;
 
                 GameObject tree = Instantiate(tree_pref);
