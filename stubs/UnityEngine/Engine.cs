@@ -15,7 +15,7 @@ namespace UnityEngine
         public static bool quit;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static bool making_prefab, building;
+        static bool making_prefab, building, cloning;
         static List<GameObject> made = new List<GameObject>();
         internal static string active_scene = "", pending_scene;
 
@@ -95,13 +95,9 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
             {
-                if (!go.alive || !go.activeInHierarchy)
-                {
-                    continue;
-                }
                 foreach (Component c in go.components.ToArray())
                 {
-                    if (c is Behaviour b && b.enabled && which(b) && go.alive)
+                    if (c is Behaviour b && b.enabled && go.alive && go.activeInHierarchy && which(b))
                     {
                         yield return b;
                     }
@@ -126,22 +122,20 @@ namespace UnityEngine
             WakeAll();
         }
 
+        // What is made while a scene is built or a hierarchy cloned comes alive when that is done.
         internal static void Register(GameObject go)
         {
             go.prefab = making_prefab;
-            if (!making_prefab)
+            go.pending = building || cloning;
+            if (go.pending)
             {
-                go.pending = true;
-                objects.Add(go);
                 made.Add(go);
             }
-            if (!building && !making_prefab && !cloning)
+            if (!making_prefab)
             {
-                WakeAll();
+                objects.Add(go);
             }
         }
-
-        static bool cloning;
 
         // Brings to life, in creation order, what was made since the last call.
         static void WakeAll()
@@ -153,8 +147,16 @@ namespace UnityEngine
             {
                 if (go.alive && go.activeInHierarchy)
                 {
-                    go.components.ToArray().OfType<Behaviour>().ToList().ForEach(Wake);
+                    WakeComponents(go);
                 }
+            }
+        }
+
+        static void WakeComponents(GameObject go)
+        {
+            foreach (Behaviour b in go.components.OfType<Behaviour>().ToArray())
+            {
+                Wake(b);
             }
         }
 
@@ -174,7 +176,7 @@ namespace UnityEngine
         // The object has just become active in the hierarchy.
         internal static void Enable(GameObject go)
         {
-            go.components.ToArray().OfType<Behaviour>().ToList().ForEach(Wake);
+            WakeComponents(go);
             foreach (Transform child in go.transform.children.ToArray())
             {
                 if (child.gameObject.active_self)
