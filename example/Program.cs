@@ -83,7 +83,7 @@ public static class Program
         return Engine.objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null).ToList();
     }
 
-    public static void Screen(TextWriter output)
+    static void Screen(TextWriter output)
     {
         output.WriteLine("scene: " + SceneManager.GetActiveScene().name);
         foreach (Text text in Shown<Text>())
@@ -109,7 +109,7 @@ public static class Program
     }
 
     // The boat colour a rank image shows, as RankView maps them.
-    public static string ColourName(Color colour)
+    static string ColourName(Color colour)
     {
         RankView view = Shown<RankView>().FirstOrDefault();
         if (view == null)
