@@ -71,7 +71,7 @@ public static class Scenes
     {
         GameManager manager = go.AddComponent<GameManager>();
         manager.money = 600;
-        manager.boats_speeds = new[] { 50, 56, 62, 68, 74, 80, 90 };
+        manager.boats_speeds = new[] { 7, 8, 9, 10, 11, 12, 13 };
         manager.boats_accelerates = new[] { 12, 13, 14, 15, 16, 17, 18 };
         manager.boats_handlings = new[] { 80, 85, 90, 95, 100, 105, 110 };
         manager.levels_revenues = new[] { 1000, 2000 };
@@ -100,7 +100,7 @@ public static class Scenes
         Box(go, 1.5f, 1, 1.5f);
         Rigidbody body = go.AddComponent<Rigidbody>();
         body.drag = 1;
-        body.mass = 50;
+        body.mass = 10;
         go.AddComponent<AudioSource>();
         boat.sounds_names = new List<string> { "hit", "bonus" };
         boat.clips = new List<AudioClip> { new AudioClip("hit", 0.5f), new AudioClip("bonus", 0.5f) };
@@ -171,7 +171,7 @@ public static class Scenes
         {
             GameObject rival = new GameObject(colours[i - 1].ToString());
             Boat boat = MakeBoat(rival, colours[i - 1]);
-            boat.max_speed = 50 + 6 * i;
+            boat.max_speed = 7 + 0.5f * i;
             boat.accelerate = 14;
             boat.rot_speed = 100;
             rival.AddComponent<AI>();
@@ -257,19 +257,18 @@ public static class Scenes
     }
 
     // Checkpoints round the course, from the start line; points[0] on the inner (left) edge,
-    // points[1] on the outer one. The lines across the long sides lean a little off the z
-    // direction, as Boat.FindPerpendicularDistance needs.
+    // points[1] on the outer one.
     static List<CheckPoint> MakeCourse()
     {
         float[,] centres = { { 0, -H }, { L, -H }, { L, 0 }, { L, H }, { 0, H }, { -L, H }, { -L, 0 }, { -L, -H } };
         List<CheckPoint> way = new List<CheckPoint>();
         for (int i = 0; i < 8; i++)
         {
-            float x = centres[i, 0], z = centres[i, 1], sx = Math.Sign(x), sz = Math.Sign(z), lean = x == 0 ? 0.5f : 0;
+            float x = centres[i, 0], z = centres[i, 1], sx = Math.Sign(x), sz = Math.Sign(z);
             GameObject go = Make("CheckPoint" + i, null, x, z);
             Box(go, x == 0 ? 2 : 2 * W, 10, z == 0 ? 2 : 2 * W, true);
             CheckPoint point = go.AddComponent<CheckPoint>();
-            point.points = new[] { Make("left", go, x - W * sx + lean, z - W * sz), Make("right", go, x + W * sx - lean, z + W * sz) }
+            point.points = new[] { Make("left", go, x - W * sx, z - W * sz), Make("right", go, x + W * sx, z + W * sz) }
                 .Select(p => p.transform).ToArray();
             way.Add(point);
         }

@@ -99,7 +99,7 @@ public class Boat : MonoBehaviour
 
         if (_up)
         {
-            if (rb.velocity.sqrMagnitude < max_speed)
+            if (rb.velocity.magnitude < max_speed)
             {
                 rb.AddRelativeForce(Vector3.forward * accelerate, ForceMode.Acceleration);
             }
@@ -161,10 +161,7 @@ public class Boat : MonoBehaviour
 
     float FindPerpendicularDistance(Vector2 point, Vector2[] line)
     {
-        float k = (line[1].y - line[0].y) / (line[1].x - line[0].x);
-        float b = line[0].y - k * line[0].x;
-
-        float dist = Mathf.Abs(k * point.x - point.y + b) / Mathf.Sqrt(k * k + 1);
+        float dist = Mathf.Abs((line[1].x - line[0].x) * (line[0].y - point.y) - (line[0].x - point.x) * (line[1].y - line[0].y)) / Vector2.Distance(line[0], line[1]);
 
         return dist;
     }

@@ -30,7 +30,7 @@ public class ForestSquare : MonoBehaviour {
                 GameObject tree = Instantiate(tree_pref);
                 tree.transform.parent = transform;
                 tree.transform.localEulerAngles = new Vector3(0, Random.Range(0, 360), 0);
-                tree.transform.position = pp * Random.Range(0.8f, 1f);
+                tree.transform.position = points[0].position + (pp - points[0].position) * Random.Range(0.8f, 1f);
             }
         }
     }

@@ -25,7 +25,7 @@ public class CourseTests : GameTest
 
         Assert.Equal("bonus", Player.GetComponent<AudioSource>().played.name);
         Assert.Null(GameObject.Find("arrow"));
-        Assert.True(Player.GetComponent<Rigidbody>().velocity.magnitude > Mathf.Sqrt(Player.max_speed) + 1);
+        Assert.True(Player.GetComponent<Rigidbody>().velocity.magnitude > Player.max_speed + 1);
         Do("wait 3");
         Assert.NotNull(GameObject.Find("arrow"));
     }
@@ -96,6 +96,8 @@ public class CourseTests : GameTest
         Assert.Equal(buoys.Count, GameObject.Find("lap").transform.childCount);
 
         ForestSquare forest = Find<ForestSquare>();
+        Assert.All(Children(forest.transform).Where(t => t.name.StartsWith("tree")),
+            t => Assert.True(t.position.x >= 60 && t.position.x <= 100 && t.position.z >= -20 && t.position.z <= 20));
         float[,] corners = { { 0, 0 }, { 40, 0 }, { 40, 20 }, { 0, 20 } };
         for (int i = 0; i < 4; i++)
         {

@@ -99,11 +99,11 @@ public class MenuTests : GameTest
 
         string screen = Do("click Start", "click Boat2", "screen");
 
-        Assert.Contains("text Speed: 56\ntext Acceleration: 13\ntext Handling: 85", screen);
+        Assert.Contains("text Speed: 8\ntext Acceleration: 13\ntext Handling: 85", screen);
         Assert.Contains("image BoatPicture: shown boat2", screen);
         Do("click Level1");
         Assert.Equal("boat2(Clone)", Player.name);
-        Assert.Equal(new float[] { 56, 13, 85 }, new[] { Player.max_speed, Player.accelerate, Player.rot_speed });
+        Assert.Equal(new float[] { 8, 13, 85 }, new[] { Player.max_speed, Player.accelerate, Player.rot_speed });
     }
 
     [Fact]

@@ -110,6 +110,19 @@ public class RaceTests : GameTest
             Assert.Contains("image Rank" + (i + 1) + ": shown " + level.positions[i].clr, screen);
         }
 
+        // Two boats on the same lap heading for a checkpoint across the course (a line along z).
+        Do("click Pause");
+        Boat near = level.boats[2], far = level.boats[1];
+        foreach (Boat boat in new[] { near, far })
+        {
+            boat.current_lap = 1;
+            boat.current_waypoint = level.way[4];
+        }
+        near.transform.position = new Vector3(3, 0, 20);
+        far.transform.position = new Vector3(10, 0, 20);
+        Do("wait 0.1", "click Resume");
+        Assert.True(level.positions.IndexOf(near) < level.positions.IndexOf(far));
+
         LevelControl.Instance.BoatArrive(level.positions[2]);
         LevelControl.Instance.BoatArrive(level.positions[0]);
         screen = Do("wait 0.1", "screen");
