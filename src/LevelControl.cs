@@ -46,9 +46,9 @@ public class LevelControl : MonoBehaviour {
                 ChangeGameState(LevelData.LevelState.Game);
                 LevelData.Instance.from_timer = Time.time;
 
-                LevelGUI.Instance.HideСountdown();
+                LevelGUI.Instance.HideCountdown();
             }
-            LevelGUI.Instance.ShowСountdown(string.Empty + Mathf.Ceil(start_timer - Time.time));
+            LevelGUI.Instance.ShowCountdown(string.Empty + Mathf.Ceil(start_timer - Time.time));
         }
 
         if (LevelData.Instance.state == LevelData.LevelState.Game)

@@ -38,12 +38,12 @@ public class LevelGUI : MonoBehaviour
         timer_txt.text = string.Empty + m + ":" + s + ":" + ms.ToString().Substring(2, 2);
     }
 
-    public void ShowСountdown(string s)
+    public void ShowCountdown(string s)
     {
         countdown_txt.text = s;
     }
 
-    public void HideСountdown()
+    public void HideCountdown()
     {
         countdown_txt.gameObject.SetActive(false);
     }
