@@ -143,7 +143,7 @@ public class Boat : MonoBehaviour
         }
     }
 
-    public float GetDistantce()
+    public float GetDistance()
     {
         float min_dist = 1000;
         for (int i = 0; i < outer_points.Length; i++)

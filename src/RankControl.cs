@@ -31,10 +31,10 @@ public class RankControl : MonoBehaviour {
             if (way == 0) {
                 way = LevelData.Instance.way.Count;
             }
-            float dist = LevelData.Instance.boats[bi].GetDistantce();
+            float dist = LevelData.Instance.boats[bi].GetDistance();
               
             // pos starts at the last of four slots and drops by one for each rival this boat is
-            // ahead of: a higher lap, else a later waypoint, else a smaller GetDistantce value; on
+            // ahead of: a higher lap, else a later waypoint, else a smaller GetDistance value; on
             // a full tie neither boat moves up.
             int pos = 3;
             for (int j = 0; j < LevelData.Instance.boats.Length; j++) {
@@ -53,7 +53,7 @@ public class RankControl : MonoBehaviour {
                             pos--;
                         }
                     } else if (way == enemyway) {
-                        float enemydist = LevelData.Instance.boats[j].GetDistantce();
+                        float enemydist = LevelData.Instance.boats[j].GetDistance();
                         if (dist < enemydist) {
                             pos--;
                         }

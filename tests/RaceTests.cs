@@ -101,7 +101,7 @@ public class RaceTests : GameTest
         LevelData level = LevelData.Instance;
         Boat[] order = level.boats.OrderByDescending(b => b.current_lap)
             .ThenByDescending(b => (level.way.IndexOf(b.current_waypoint) + level.way.Count - 1) % level.way.Count)
-            .ThenBy(b => b.GetDistantce()).ToArray();
+            .ThenBy(b => b.GetDistance()).ToArray();
         Assert.Equal(order, level.positions);
         Assert.Equal(LevelData.BoatsColors.Red, level.positions[3].clr);
         string screen = Screen();
