@@ -62,7 +62,7 @@ public class LevelData : MonoBehaviour {
     {
         Singleton = this;
 
-        GameObject player = (GameObject)Instantiate(boats_prefs[GameManager.Instance.selected_boat], spawn_point.position, spawn_point.rotation);
+        GameObject player = Instantiate(boats_prefs[GameManager.Instance.selected_boat], spawn_point.position, spawn_point.rotation);
 
         boats[0] = player.GetComponent<Boat>();
         boats[0].max_speed = GameManager.Instance.boats_speeds[GameManager.Instance.selected_boat];

@@ -36,7 +36,7 @@ public class WayBuilder : MonoBehaviour {
                 // = round(3.33) = 3 and the buoys land at 0, 3.33 and 6.67 units. A stretch
                 // shorter than half the spacing rounds to zero and gets no buoys.
                 Vector3 newPos = Vector3.Lerp(way[p - 1].points[0].position, way[p].points[0].position, (1f / n_of_bakens) * x);
-                GameObject baken = (GameObject)Instantiate(baken_pref);
+                GameObject baken = Instantiate(baken_pref);
                 baken.transform.parent = baken_container.transform;
                 baken.transform.position = newPos;
             }
@@ -44,7 +44,7 @@ public class WayBuilder : MonoBehaviour {
             n_of_bakens = Mathf.RoundToInt(Vector3.Distance(way[p - 1].points[1].position, way[p].points[1].position) / baken_distant);
             for (int x = 0; x < n_of_bakens; x++) {
                 Vector3 newPos = Vector3.Lerp(way[p - 1].points[1].position, way[p].points[1].position, (1f / n_of_bakens) * x);
-                GameObject baken = (GameObject)Instantiate(baken_pref);
+                GameObject baken = Instantiate(baken_pref);
                 baken.transform.parent = baken_container.transform;
                 baken.transform.position = newPos;
             }
@@ -54,14 +54,14 @@ public class WayBuilder : MonoBehaviour {
         n_of_bakens = Mathf.RoundToInt(Vector3.Distance(way[0].points[0].position, way[way.Count - 1].points[0].position) / baken_distant);
         for (int x = 0; x < n_of_bakens; x++) {
             Vector3 newPos = Vector3.Lerp(way[way.Count - 1].points[0].position, way[0].points[0].position, (1f / n_of_bakens) * x);
-            GameObject baken = (GameObject)Instantiate(baken_pref);
+            GameObject baken = Instantiate(baken_pref);
             baken.transform.parent = baken_container.transform;
             baken.transform.position = newPos;
         }
         n_of_bakens = Mathf.RoundToInt(Vector3.Distance(way[0].points[1].position, way[way.Count - 1].points[1].position) / baken_distant);
         for (int x = 0; x < n_of_bakens; x++) {
             Vector3 newPos = Vector3.Lerp(way[way.Count - 1].points[1].position, way[0].points[1].position, (1f / n_of_bakens) * x);
-            GameObject baken = (GameObject)Instantiate(baken_pref);
+            GameObject baken = Instantiate(baken_pref);
             baken.transform.parent = baken_container.transform;
             baken.transform.position = newPos;
         }
