@@ -161,9 +161,7 @@ public class Boat : MonoBehaviour
 
     float FindPerpendicularDistance(Vector2 point, Vector2[] line)
     {
-        float dist = Mathf.Abs((line[1].x - line[0].x) * (line[0].y - point.y) - (line[0].x - point.x) * (line[1].y - line[0].y)) / Vector2.Distance(line[0], line[1]);
-
-        return dist;
+        return Mathf.Abs((line[1].x - line[0].x) * (line[0].y - point.y) - (line[0].x - point.x) * (line[1].y - line[0].y)) / Vector2.Distance(line[0], line[1]);
     }
 
     public void ReturnToTrack()

@@ -133,7 +133,6 @@ public class GameManager : MonoBehaviour {
         }
         PlayerPrefs.SetString("boats", save_str);
 
-        save_str = string.Empty + money;
         PlayerPrefs.SetInt("money", money);
     }
 
