@@ -174,7 +174,7 @@ public class Boat : MonoBehaviour
         }
         Vector3 point = (LevelData.Instance.way[index].transform.position + LevelData.Instance.way[forward_cp].transform.position) / 2;
 
-        rb.velocity = new Vector3(0, 0, 0);
+        rb.velocity = Vector3.zero;
         tr.position = point;
     }
 
